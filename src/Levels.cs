@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Levels : MonoBehaviour {
 	
-	public double[,,] levels;
+	public double[,,] levels = readLevels();
 	public Texture2D[] waterFlow0;
 	public Texture2D[] waterIdle0;
 	public Texture2D[] waterGlow0;
@@ -107,6 +107,19 @@ public class Levels : MonoBehaviour {
 	bool loading;
 	public Texture adad;
 	
+	/// <summary>
+	/// Reads Resources/levels, a line for each cell that is not empty: level, row, column, code.
+	/// It runs when a Levels is made, since LoadLevel reads the prefab's copy, whose Start never runs.
+	/// </summary>
+	static double[,,] readLevels(){
+		double[,,] l = new double[101,34,32];
+		foreach(string line in (Resources.Load("levels") as TextAsset).text.Split('\n')){
+			string[] c = line.Split(' ');
+			if(c.Length == 4)l[int.Parse(c[0]),int.Parse(c[1]),int.Parse(c[2])] = double.Parse(c[3], System.Globalization.CultureInfo.InvariantCulture);
+		}
+		return l;
+	}
+
 	void Start () {
 		int temp = 0;
 		// Loads frames waterwawe0..waterwawe24, one per slot of the 25-entry array.
