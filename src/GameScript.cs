@@ -998,10 +998,16 @@ public class GameScript : MonoBehaviour
 					{
 						click = false;
 						posi = Input.mousePosition;
+						RaycastHit hit = new RaycastHit();
 						// This is the back button on the level-select screen.
 						if(posi.x> 23 && posi.x < 133 && posi.y > 12 && posi.y < 64)
 						{
 							GameObject.Find ("MenuCube").GetComponent<MenuScript> ().ChangeGameMode (0, 0);
+						}
+						// A numbered level button starts its level when that level is open.
+						else if(Physics.Raycast (GameObject.FindWithTag("MainCamera").camera.ScreenPointToRay(posi), out hit, 100) && hit.collider.name[0] != 'p' && PlayerPrefs.GetFloat ("m" + hit.collider.name) != -1)
+						{
+							GameObject.Find ("MenuCube").GetComponent<MenuScript> ().ChangeGameMode (2, int.Parse(hit.collider.name));
 						}
 					}
 
