@@ -394,7 +394,7 @@ public class GameScript : MonoBehaviour
 										if(m == 2.4)
 											tpng = Resources.Load ("b4") as Texture2D;
 										else
-											tpng = Resources.Load ("b" + (int)((m - 2) * 10)) as Texture2D;
+											tpng = Resources.Load ("b" + (int)((m - 2) * 10 + 0.5)) as Texture2D;
 										tpng.wrapMode = TextureWrapMode.Repeat;
 										Hse.renderer.material.mainTexture = tpng;
 										Hse.name = "house" + houses;
@@ -412,7 +412,7 @@ public class GameScript : MonoBehaviour
 								if (m == 2.7) {	//instaniate houses
 										houses++;
 										GameObject Hse = (GameObject)Instantiate (House256128, new Vector3 (House256128.transform.position.x + h * 0.625f+0.3125f, House256128.transform.position.y, House256128.transform.position.z), Quaternion.identity);
-										Texture2D tpng = Resources.Load ("b" + (int)((m - 2) * 10)) as Texture2D;
+										Texture2D tpng = Resources.Load ("b" + (int)((m - 2) * 10 + 0.5)) as Texture2D;
 										tpng.wrapMode = TextureWrapMode.Repeat;
 										Hse.renderer.material.mainTexture = tpng;
 										Hse.name = "house" + houses;
@@ -454,7 +454,7 @@ public class GameScript : MonoBehaviour
 								if (m == 3.2) {	//instaniate houses
 										houses++;
 										GameObject Hse = (GameObject)Instantiate (House128128, new Vector3 (House128128.transform.position.x + h * 0.625f+0.3125f, House128128.transform.position.y, House128128.transform.position.z), Quaternion.identity);
-										Texture2D tpng = Resources.Load ("c" + (int)((m - 3) * 10)) as Texture2D;
+										Texture2D tpng = Resources.Load ("c" + (int)((m - 3) * 10 + 0.5)) as Texture2D;
 										tpng.wrapMode = TextureWrapMode.Repeat;
 										Hse.renderer.material.mainTexture = tpng;
 										Hse.name = "house" + houses;
@@ -472,11 +472,10 @@ public class GameScript : MonoBehaviour
 											Hse = (GameObject)Instantiate (House128256, new Vector3 (House128256.transform.position.x + h * 0.625f+0.3125f, House128256.transform.position.y, House128256.transform.position.z), Quaternion.identity);
 										Texture2D tpng;
 										if(m < 4)
-											tpng = Resources.Load ("c" + (int)((m - 3) * 10)) as Texture2D;
+											tpng = Resources.Load ("c" + (int)((m - 3) * 10 + 0.5)) as Texture2D;
 										else
-											tpng = Resources.Load ("d" + (int)((m - 4) * 10)) as Texture2D;
-										// These override the computed name, because (m-3)*10 can
-										// truncate to one less. For example, 3.3 can give 2.
+											tpng = Resources.Load ("d" + (int)((m - 4) * 10 + 0.5)) as Texture2D;
+										// These name the same art as the rounded computed name.
 										if(m == 3.3)tpng = Resources.Load ("c3") as Texture2D;											
 										if(m == 3.4)tpng = Resources.Load ("c4") as Texture2D;
 										if(m == 3.5)tpng = Resources.Load ("c5") as Texture2D;
@@ -489,10 +488,10 @@ public class GameScript : MonoBehaviour
 										houses++;
 										GameObject Hse; 
 										if(m == 4.4)
-											Hse = (GameObject)Instantiate (House128512, new Vector3 (House128512.transform.position.x + h * 6.25f+0.625f, House128512.transform.position.y, House128512.transform.position.z), Quaternion.identity);
+											Hse = (GameObject)Instantiate (House128512, new Vector3 (House128512.transform.position.x + h * 0.625f+0.625f, House128512.transform.position.y, House128512.transform.position.z), Quaternion.identity);
 										else
 											Hse = (GameObject)Instantiate (House128512, new Vector3 (House128512.transform.position.x + h * 0.625f+0.3125f, House128512.transform.position.y, House128512.transform.position.z), Quaternion.identity);
-										Texture2D tpng = Resources.Load ("d" + (int)((m - 4) * 10)) as Texture2D;
+										Texture2D tpng = Resources.Load ("d" + (int)((m - 4) * 10 + 0.5)) as Texture2D;
 										tpng.wrapMode = TextureWrapMode.Repeat;
 										Hse.renderer.material.mainTexture = tpng;
 										Hse.name = "house" + houses;
@@ -501,7 +500,7 @@ public class GameScript : MonoBehaviour
 								if (m == 4.7) {	//instaniate houses
 										houses++;
 										GameObject Hse = (GameObject)Instantiate (House256512, new Vector3 (House256512.transform.position.x + h * 0.625f+0.625f+0.3125f, House128512.transform.position.y, House256512.transform.position.z), Quaternion.identity);
-										Texture2D tpng = Resources.Load ("d" + (int)((m - 4) * 10)) as Texture2D;
+										Texture2D tpng = Resources.Load ("d" + (int)((m - 4) * 10 + 0.5)) as Texture2D;
 										tpng.wrapMode = TextureWrapMode.Repeat;
 										Hse.renderer.material.mainTexture = tpng;
 										Hse.name = "house" + houses;

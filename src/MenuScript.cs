@@ -63,6 +63,7 @@ public class MenuScript : MonoBehaviour {
 		if(sound==1){
 			GameObject.Find("PiperollMusic").audio.Play();
 		}
+		foreach(GameObject so in new GameObject[]{forgasSo, SmallSound, LargeSound, readySo, excellentSo})so.audio.mute = sound==0;
 	
 		// The live board is a copy named "alfa", while setGameMode calls below go to the gamecube
 		// prefab reference itself, not to this copy.
