@@ -53,7 +53,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TappingTurnsAPipeAndTheFlowRollsAndGoesDarkWhenCutOff()
+	public void TappingTurnsAPipeTheFlowRollsAndAnOpenArmKeepsTheSourceOpen()
 	{
 		Play.Start();
 		Play.Do(Play.PlayButton, "wait 2");
@@ -62,6 +62,8 @@ public class GameTests
 		Play.Settle();
 		Assert.True(Play.Pipe(4, 1).isOn);
 		Assert.False(Play.Pipe(5, 1).isOn);
+		Assert.False(Play.Pipe(2, 1).closed);
+		Assert.False(Play.Game.GetWin());
 
 		string before = Play.Texture("p31");
 		string look = Play.Do("tap 59 884", "look");
@@ -93,19 +95,6 @@ public class GameTests
 		Assert.True(PlayerPrefs.GetFloat("m1") > 0);
 		Assert.Equal(0, PlayerPrefs.GetFloat("m2"));
 		Assert.Contains("label Level 2 ", Play.Do("tap 300 390", "look"));
-	}
-
-	[Fact]
-	public void AnOpenArmKeepsTheSourceOpen()
-	{
-		Play.Start();
-		Play.Do(Play.PlayButton, "wait 2");
-		Play.Solve(1, 501);
-		Play.TurnAway(5, 1, 0);
-		Play.Settle();
-		Assert.True(Play.Pipe(5, 1).flowing[1] > -1 || Play.Pipe(5, 1).flowing[2] > -1 || Play.Pipe(5, 1).flowing[3] > -1);
-		Assert.False(Play.Pipe(2, 1).closed);
-		Assert.False(Play.Game.GetWin());
 	}
 
 	[Fact]

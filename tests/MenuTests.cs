@@ -18,7 +18,8 @@ public class MenuTests
 	[Fact]
 	public void SoundSwitchStopsMusicAndEffectsAndIsSaved()
 	{
-		string prefs = Path.GetTempFileName();
+		string prefs = "SoundTestPrefs.txt";
+		File.Delete(prefs);
 		Play.Start(prefs);
 		string look = Play.Do("tap 144 100", "look");
 		Assert.Contains("gui sound_off", look);
@@ -36,7 +37,8 @@ public class MenuTests
 	[Fact]
 	public void RestartWithSoundOffKeepsTheEffectsSilent()
 	{
-		string prefs = Path.GetTempFileName();
+		string prefs = "SoundTestPrefs.txt";
+		File.Delete(prefs);
 		Play.Start(prefs);
 		Play.Do("tap 144 100");
 		Play.Start(prefs);
