@@ -98,6 +98,20 @@ public class GameTests
 	}
 
 	[Fact]
+	public void ASlowFinishEarnsOneStarAndKeepsTheBestTime()
+	{
+		Play.Start();
+		PlayerPrefs.SetFloat("m1", 3);
+		Play.Do(Play.PlayButton, "wait 1200");
+		Play.Solve(1);
+		Assert.True(Play.Won());
+		string look = Play.Do("look");
+		Assert.Contains("gui welldone", look);
+		Assert.Single(Regex.Matches(look, "gui star_bronzb"));
+		Assert.Equal(3, PlayerPrefs.GetFloat("m1"));
+	}
+
+	[Fact]
 	public void ABrokenTileKeepsItsTwoFlowsApart()
 	{
 		Play.Start();

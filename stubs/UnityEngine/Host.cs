@@ -41,7 +41,7 @@ namespace UnityEngine
 		public static void Step()
 		{
 			List<MonoBehaviour> running = new List<MonoBehaviour>();
-			foreach (GameObject item in objects.ToArray())
+			foreach (GameObject item in objects)
 				foreach (Component part in item.components)
 					if (part is MonoBehaviour behaviour) running.Add(behaviour);
 			foreach (MonoBehaviour behaviour in running)
