@@ -150,14 +150,14 @@ public class PipeScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets the state and shows it: the glow texture when glowing, the flow texture while on and
-	/// not idle, else the idle one.
+	/// Sets the state and shows it: the idle texture while off, else the glow texture when glowing,
+	/// else the flow one.
 	/// </summary>
 	public void changeState(bool on, bool id, bool cl, bool glow){
 		isOn = on;
 		idle = id;
 		closed = cl;
-		renderer.material.mainTexture = gamecube.GetComponent<Levels>().getWtex(ptype, glow ? 2 : on && !id ? 0 : 1, turn, mainType);
+		renderer.material.mainTexture = gamecube.GetComponent<Levels>().getWtex(ptype, !on ? 1 : glow ? 2 : 0, turn, mainType);
 	}
 
 	public int getWaved(){

@@ -77,6 +77,13 @@ public class GameTests
 		Assert.False(Play.Pipe(4, 1).isOn);
 		Play.Do("wait 25");
 		Assert.True(Play.Pipe(4, 1).isOn);
+
+		Play.Solve(1, 401);
+		Play.TurnAway(4, 1, 0);
+		Play.Do("wait 200");
+		Assert.StartsWith("waterFlow", Play.Texture("p21"));
+		Assert.StartsWith("waterFlow", Play.Texture("p31"));
+		Assert.StartsWith("waterIdle", Play.Texture("p51"));
 	}
 
 	[Fact]
@@ -92,6 +99,7 @@ public class GameTests
 		Assert.Contains("label Your Time: 0:0", look);
 		Assert.Contains("sound readySo", look);
 		Assert.Contains("sound excellentSo", look);
+		Assert.DoesNotContain("Idle", look);
 		Assert.True(PlayerPrefs.GetFloat("m1") > 0);
 		Assert.Equal(0, PlayerPrefs.GetFloat("m2"));
 		Assert.Contains("label Level 2 ", Play.Do("tap 300 390", "look"));
