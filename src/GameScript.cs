@@ -881,10 +881,10 @@ public class GameScript : MonoBehaviour
 										posi = Input.mousePosition;
 								} else if (Input.touchCount <= 1 && !Input.GetMouseButton (0)) {
 										scrolling = false;
-										// This position is where the camera sits while those
+										// StartInit centres the camera here while those
 										// tutorials are up. Any scroll away from it hides their
 										// overlay.
-										if (mcamera.transform.position.x != -4.494872f || mcamera.transform.position.y != 7.750744f) {//block tutorial
+										if (mcamera.transform.position.x != -7.801219f || mcamera.transform.position.y != 5.74457f) {//block tutorial
 												if (akt_level == 100)
 														setTut(6, false);
 												else if (akt_level == 13)
