@@ -499,7 +499,7 @@ public class GameScript : MonoBehaviour
 				
 								if (m == 4.7) {	//instaniate houses
 										houses++;
-										GameObject Hse = (GameObject)Instantiate (House256512, new Vector3 (House256512.transform.position.x + h * 0.625f+0.625f+0.3125f, House128512.transform.position.y, House256512.transform.position.z), Quaternion.identity);
+										GameObject Hse = (GameObject)Instantiate (House256512, new Vector3 (House256512.transform.position.x + h * 0.625f+0.625f+0.3125f, House256512.transform.position.y, House256512.transform.position.z), Quaternion.identity);
 										Texture2D tpng = Resources.Load ("d" + (int)((m - 4) * 10 + 0.5)) as Texture2D;
 										tpng.wrapMode = TextureWrapMode.Repeat;
 										Hse.renderer.material.mainTexture = tpng;
@@ -895,7 +895,7 @@ public class GameScript : MonoBehaviour
 								if (slowing <= 0) {
 										slowing = 100;
 										if (CheckEndGame ()) {
-								if(akt_level == 1)setTut(1,false);
+								if(akt_level == 1)setTut(2,false);
 								else if(akt_level == 6)setTut(4,false);
 								else if(akt_level == 9)setTut(5,false);
 												win = true;
@@ -964,15 +964,17 @@ public class GameScript : MonoBehaviour
 														backBtn = false;
 														GameObject.Find ("MenuCube").GetComponent<MenuScript> ().ChangeGameMode (1,0);
 												} else if (posi.x > 372 && posi.x < 439 && posi.y > 968 && posi.y < 1012 && !isPaused &&resetBtn) {
+														resetBtn = false;
 														StartInit (akt_level);
 												} else if (posi.x > 545 && posi.x < 594 && posi.y > 968 && posi.y < 1012 && !isPaused && !win && pauseBtn) {
+														pauseBtn = false;
 														isPaused = true;
 												} else if (isPaused && posi.x > 233 && posi.x < 365 && posi.y > 638 && posi.y < 675) {	//resume
 														isPaused = false;
 												} else if (isPaused && posi.x > 200 && posi.x < 400 && posi.y > 447 && posi.y < 480) {	//back to menu
 														isPaused = false;
 														GameObject.Find ("MenuCube").GetComponent<MenuScript> ().ChangeGameMode (1,0);
-												} else if (Physics.Raycast (r, out hit, 100) && hit.collider.name[hit.collider.name.Length-1] != 'b' && pipeBtn && GameObject.Find (hit.collider.name) != null  && hit.collider.name[0] == 'p') {
+												} else if (!isPaused && Physics.Raycast (r, out hit, 100) && hit.collider.name[hit.collider.name.Length-1] != 'b' && pipeBtn && GameObject.Find (hit.collider.name) != null  && hit.collider.name[0] == 'p') {
 														GameObject.Find (hit.collider.name).GetComponent<PipeScript>().csinaldHe();
 												}
 										}
@@ -987,7 +989,8 @@ public class GameScript : MonoBehaviour
 														backBtn = false;
 														GameObject.Find("ContBtn").transform.position = new Vector3(GameObject.Find("ContBtn").transform.position.x,GameObject.Find("ContBtn").transform.position.y,10);
 														GameObject.Find ("MenuCube").GetComponent<MenuScript> ().ChangeGameMode (1,0);
-					}
+					} else if (!Input.GetMouseButton (0))	//a release anywhere else ends the press too
+						click = false;
 				}else if(gamemode == 1)
 				 {
 					if(Input.touchCount <=1 && Input.GetMouseButton(0))

@@ -106,6 +106,7 @@ public class GameTests
 		Assert.Contains("sound readySo", look);
 		Assert.Contains("sound excellentSo", look);
 		Assert.DoesNotContain("Idle", look);
+		Assert.DoesNotContain("object Tut2", look);
 		Assert.True(PlayerPrefs.GetFloat("m1") > 0);
 		Assert.Equal(0, PlayerPrefs.GetFloat("m2"));
 		Assert.Contains("label Level 2 ", Play.Do("tap 300 390", "look"));
@@ -123,6 +124,7 @@ public class GameTests
 		Assert.Contains("gui welldone", look);
 		Assert.Single(Regex.Matches(look, "gui star_bronzb"));
 		Assert.Equal(3, PlayerPrefs.GetFloat("m1"));
+		Assert.Contains("camera 30.43951", Play.Do("tap 300 700", "tap 40 1000", "look"));
 	}
 
 	[Fact]
@@ -201,9 +203,14 @@ public class GameTests
 		Assert.Contains("gui grey_screen", look);
 		Assert.Contains("gui resume", look);
 		Assert.Contains("label 0:00 ", look);
+		string before = Play.Texture("p31");
+		Play.Do("tap 59 884");
+		Assert.Equal(before, Play.Texture("p31"));
 		look = Play.Do("tap 300 655", "wait 50", "look");
 		Assert.DoesNotContain("gui grey_screen", look);
 		Assert.Contains("label 0:01 ", look);
+		Play.Do("down 59 884", "move 570 990", "up");
+		Assert.False(Play.Game.getPause());
 		Assert.Contains("camera 30.43951", Play.Do("tap 570 990", "tap 300 460", "look"));
 		Assert.False(Play.Game.getPause());
 	}
@@ -218,6 +225,9 @@ public class GameTests
 		Assert.Contains("label 0:00 ", look);
 		Assert.Contains("label Level 1 ", look);
 		Assert.NotSame(pipe, GameObject.Find("p31"));
+		pipe = GameObject.Find("p31");
+		Play.Do("down 59 884", "move 400 990", "up");
+		Assert.Same(pipe, GameObject.Find("p31"));
 	}
 
 	[Fact]
