@@ -29,6 +29,7 @@ public class GameTests
 
 		Play.Level(13);
 		Assert.Contains("object Tut3 tut3", Play.Do("wait 20", "look"));
+		Assert.DoesNotContain("object Tut3", Play.Do("down 300 500", "move 200 500", "up", "wait 1", "look"));
 		Play.Level(100);
 		Assert.Contains("object Tut6 tut6", Play.Do("wait 20", "look"));
 		Assert.DoesNotContain("object Tut6", Play.Do("down 300 500", "move 200 500", "up", "wait 1", "look"));
