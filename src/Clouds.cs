@@ -28,7 +28,7 @@ public class Clouds : MonoBehaviour {
     if(!gamecube.GetComponent<GameScript>().getPause())
     {
       // Runs every fixed step, so drift is per physics tick: speed 3 moves 0.015 units per step.
-      transform.position = new Vector3(transform.position.x+((float)speed*0.005f),transform.position.y,transform.position.z);
+      transform.position = new Vector3(transform.position.x+(speed*0.005f),transform.position.y,transform.position.z);
       //Cuando la nube llega al final se teletrasporta otra vez al inicio
       if(transform.position.x > 11)
       {

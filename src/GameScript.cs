@@ -310,13 +310,11 @@ public class GameScript : MonoBehaviour
 
 	void Start () {
 		scrolling = false;
-		Vector3 tmpv;
 		mcamera = GameObject.FindWithTag("MainCamera");
 		houses = -1;
-		tmpv = mcamera.transform.position;
 		// savedposi starts at the starting camera position, so getElmozdult reports no movement
 		// until the first drag.
-		savedposi = new Vector3 (tmpv.x,mcamera.transform.position.y,mcamera.transform.position.z);
+		savedposi = mcamera.transform.position;
 		pipec = 0;
 
 		// This seeds the save slots on first run: every level from 1 to 100 is locked except level
@@ -1437,7 +1435,6 @@ public class GameScript : MonoBehaviour
 	/// </summary>
 	public bool CheckEndGame()	//checks if the wave was spread to the end of the pipes with a few special parts
 	{
-		bool hos = true;
 		for (int i =0; i < pipecount; i++) {
 			// An idle trap that is still open is routed again on its own before the check.
 			if(pipes[i].GetComponent<PipeScript>().ptype == 6 && pipes[i].GetComponent<PipeScript>().idle && !pipes[i].GetComponent<PipeScript>().closed) {
@@ -1456,7 +1453,7 @@ public class GameScript : MonoBehaviour
 				return false;
 			}
 		}
-		return hos;
+		return true;
 	}
 	
 	public void SetRouted(bool sr)	//a simple setter for the routed variable

@@ -121,7 +121,6 @@ public class Levels : MonoBehaviour {
 	}
 
 	void Start () {
-		int temp = 0;
 		// Loads frames waterwawe0..waterwawe24, one per slot of the 25-entry array.
 		for(int i=0;i<=24;i++){
 			wavetex[i]=Resources.Load("WaterWave/waterwawe"+i) as Texture2D;
