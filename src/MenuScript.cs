@@ -206,17 +206,17 @@ public class MenuScript : MonoBehaviour {
 		LargeSound.audio.Stop();
 		GameObject Fkamera = GameObject.FindWithTag("MainCamera");
 		gameMode = gm;
-		Texture2D xxxtex,texx;
+		Texture2D menuTex;
 		switch (gm){
 		case 0:
 			// Level 1 still at 0 is read as a new game, so the menu shows "play" instead of
 			// "continue".
 			if(PlayerPrefs.GetFloat("m"+1)==0){
-				xxxtex = Resources.Load("menu_play") as Texture2D;
+				menuTex = Resources.Load("menu_play") as Texture2D;
 			}else{
-				xxxtex = Resources.Load("menu_continue") as Texture2D;
+				menuTex = Resources.Load("menu_continue") as Texture2D;
 			}
-			renderer.material.mainTexture = xxxtex;
+			renderer.material.mainTexture = menuTex;
 			gamecube.GetComponent<GameScript>().setGameMode(0);
 			Fkamera.transform.position = new Vector3(-29.41676f, 0, -10); 
 			break;
@@ -232,8 +232,7 @@ public class MenuScript : MonoBehaviour {
 			break;
 		case 3:
 			gamecube.GetComponent<GameScript>().setGameMode(3);
-			texx = Resources.Load("credits_bg") as Texture2D;
-			renderer.material.mainTexture = texx;
+			renderer.material.mainTexture = Resources.Load("credits_bg") as Texture2D;
 			break;
 		case 4:
 			gamecube.GetComponent<GameScript>().setGameMode(4);
